@@ -247,8 +247,16 @@ namespace UFIDA.Retail.Utility
         /// </summary>
         public static bool NodeHasSubNode(XmlNode parent, XmlNode childNode, List<MultipleRule> multipleRule)
         {
+            return FindSubNode(parent, childNode, multipleRule) != null;
+        }
+
+        /// <summary>
+        /// 取与childNode对应的子节点，匹配规则同NodeHasSubNode；没有则返回null
+        /// </summary>
+        private static XmlNode FindSubNode(XmlNode parent, XmlNode childNode, List<MultipleRule> multipleRule)
+        {
             if (parent == null || childNode == null) {
-                return false;
+                return null;
             }
             MultipleRule rule = null;
             foreach (MultipleRule theRule in multipleRule) {
@@ -262,18 +270,18 @@ namespace UFIDA.Retail.Utility
                     // Every child of the parent and the candidate must carry the unique attribute,
                     // or this throws; text or comment children have no attributes and also throw.
                     if (subNode.Attributes[rule.UniqueAttribute].Value == childNode.Attributes[rule.UniqueAttribute].Value) {
-                        return true;
+                        return subNode;
                     }
                 }
             }
             else {
                 foreach (XmlNode subNode in parent.ChildNodes) {
                     if (string.Compare(subNode.Name, childNode.Name, false) == 0) {
-                        return true;
+                        return subNode;
                     }
                 }
             }
-            return false;
+            return null;
         }
 
         public static string GetChildNodeValue(XmlElement parent, string childName)
@@ -486,10 +494,9 @@ namespace UFIDA.Retail.Utility
                     }
                     else
                     {
-                        // This picks the first child with the same name, not necessarily the one
-                        // whose unique attribute matched, so with several same-named siblings the
-                        // custom node may merge into the wrong entry.
-                        XmlNode oldNode = result[sub.Name];
+                        // The child whose unique attribute matched, or without a rule the first
+                        // child with the same name.
+                        XmlNode oldNode = FindSubNode(result, sub, multipleRule);
                         XmlNode newNode = MergeXmlNode(xd, oldNode, sub, multipleRule);
                         if (newNode != null)
                         {

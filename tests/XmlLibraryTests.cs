@@ -81,6 +81,20 @@ namespace UFIDA.Retail.Utility.Tests
         }
 
         [Fact]
+        public void MergeWithRuleMergesIntoTheEntryWithTheSameUniqueAttribute()
+        {
+            XmlDocument xd = new XmlDocument();
+            XmlElement standard = Load("<Items><Item Id=\"1\" a=\"x\"/><Item Id=\"2\" a=\"y\"/></Items>");
+            XmlElement custom = Load("<Items><Item Id=\"2\" a=\"z\"/><Item Id=\"3\" a=\"w\"/></Items>");
+            List<MultipleRule> rules = new List<MultipleRule>();
+            rules.Add(new MultipleRule("Items", "Id"));
+
+            XmlNode merged = XmlLibrary.MergeXmlNode(xd, standard, custom, rules);
+
+            Assert.Equal("<Items><Item Id=\"1\" a=\"x\" /><Item Id=\"2\" a=\"z\" /><Item Id=\"3\" a=\"w\" /></Items>", merged.OuterXml);
+        }
+
+        [Fact]
         public void SaveXmlFileWritesNewAndReadOnlyFiles()
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
