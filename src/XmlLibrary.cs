@@ -509,9 +509,35 @@ namespace UFIDA.Retail.Utility
             return result;
         }
 
+        /// <summary>
+        /// 融合两组节点：同名的节点按MergeXmlNode融合，其余custom节点追加在后
+        /// </summary>
         public static XmlNodeList MergeXmlNodeList(XmlNodeList standardNodes, XmlNodeList customNodes)
         {
-            return null;
+            if (standardNodes == null && customNodes == null) {
+                return null;
+            }
+            XmlDocument xd = new XmlDocument();
+            if (standardNodes != null && standardNodes.Count > 0) {
+                xd = standardNodes[0].OwnerDocument;
+            }
+            else if (customNodes != null && customNodes.Count > 0) {
+                xd = customNodes[0].OwnerDocument;
+            }
+            // Each list is laid under a parent of its own, so MergeXmlNode merges them as children.
+            XmlNode standardParent = xd.CreateElement("Nodes");
+            XmlNode customParent = xd.CreateElement("Nodes");
+            if (standardNodes != null) {
+                foreach (XmlNode node in standardNodes) {
+                    AddSubNode(standardParent, node);
+                }
+            }
+            if (customNodes != null) {
+                foreach (XmlNode node in customNodes) {
+                    AddSubNode(customParent, node);
+                }
+            }
+            return MergeXmlNode(xd, standardParent, customParent).ChildNodes;
         }
     }
 

@@ -95,6 +95,22 @@ namespace UFIDA.Retail.Utility.Tests
         }
 
         [Fact]
+        public void MergeXmlNodeListMergesSameNamedNodesAndAppendsTheRest()
+        {
+            XmlElement standard = Load("<S><a x=\"1\"/><b y=\"1\"/></S>");
+            XmlElement custom = Load("<C><b y=\"2\" z=\"3\"/><c/></C>");
+
+            XmlNodeList merged = XmlLibrary.MergeXmlNodeList(standard.ChildNodes, custom.ChildNodes);
+
+            Assert.Equal(3, merged.Count);
+            Assert.Equal("<a x=\"1\" />", merged[0].OuterXml);
+            Assert.Equal("<b y=\"2\" z=\"3\" />", merged[1].OuterXml);
+            Assert.Equal("<c />", merged[2].OuterXml);
+            Assert.Same(standard.OwnerDocument, merged[0].OwnerDocument);
+            Assert.Null(XmlLibrary.MergeXmlNodeList(null, null));
+        }
+
+        [Fact]
         public void SaveXmlFileWritesNewAndReadOnlyFiles()
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
