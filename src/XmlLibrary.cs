@@ -420,6 +420,11 @@ namespace UFIDA.Retail.Utility
                 result = xd.ImportNode(customNode, true);
             }
             if (standardNode != null && customNode != null) {
+                // Text has no attributes or children: the custom text wins.
+                if (customNode.Attributes == null) {
+                    result.Value = customNode.Value;
+                    return result;
+                }
                 foreach (XmlAttribute customAttr in customNode.Attributes) {
                     if (!NodeHasAttribute(result, customAttr.Name)) {
                         XmlAttribute newAttr = xd.CreateAttribute(customAttr.Name);
@@ -438,8 +443,8 @@ namespace UFIDA.Retail.Utility
                         result.AppendChild(newNode);
                     }
                     else {
-                        // The indexer returns the first child element of that name.
-                        XmlNode oldNode = result[sub.Name];
+                        // The first child of that name; unlike the indexer this also finds text.
+                        XmlNode oldNode = FindSubNode(result, sub, new List<MultipleRule>());
                         XmlNode newNode = MergeXmlNode(xd, oldNode, sub);
                         if (newNode != null) {
                             // The merged copy goes in place of the old child so the standard order
@@ -470,6 +475,12 @@ namespace UFIDA.Retail.Utility
             }
             if (standardNode != null && customNode != null)
             {
+                // Text has no attributes or children: the custom text wins.
+                if (customNode.Attributes == null)
+                {
+                    result.Value = customNode.Value;
+                    return result;
+                }
                 foreach (XmlAttribute customAttr in customNode.Attributes)
                 {
                     if (!NodeHasAttribute(result, customAttr.Name))

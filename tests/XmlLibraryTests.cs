@@ -78,6 +78,11 @@ namespace UFIDA.Retail.Utility.Tests
             Assert.Equal("<Root a=\"1\" b=\"2\" c=\"3\"><X p=\"1\" q=\"2\" /><Y /><Z /></Root>", XmlLibrary.MergeXmlNode(xd, standard, custom).OuterXml);
             Assert.Equal("<Root a=\"1\" b=\"1\"><X p=\"1\" /><Y /></Root>", XmlLibrary.MergeXmlNode(xd, standard, null).OuterXml);
             Assert.Null(XmlLibrary.MergeXmlNode(xd, null, null));
+
+            XmlElement standardText = Load("<Root><Footer>Thanks</Footer><Y/></Root>");
+            XmlElement customText = Load("<Root><Footer>Welcome</Footer></Root>");
+            Assert.Equal("<Root><Footer>Welcome</Footer><Y /></Root>", XmlLibrary.MergeXmlNode(xd, standardText, customText).OuterXml);
+            Assert.Equal("<Root><Footer>Welcome</Footer><Y /></Root>", XmlLibrary.MergeXmlNode(xd, standardText, customText, new List<MultipleRule>()).OuterXml);
         }
 
         [Fact]
