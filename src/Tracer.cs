@@ -40,10 +40,9 @@ namespace UFIDA.Retail.Utility
             {
                 try
                 {
-                    // A bare file name gives an empty directory, which makes the check and
-                    // creation fail and the entry is silently dropped.
+                    // A bare file name gives an empty directory: the file goes in the current one.
                     string path = Path.GetDirectoryName(TraceFilePath);
-                    if (!Directory.Exists(path))
+                    if (!string.IsNullOrEmpty(path) && !Directory.Exists(path))
                     {
                         Directory.CreateDirectory(path);
                     }
