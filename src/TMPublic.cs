@@ -5,6 +5,8 @@ namespace UFIDA.Retail.Utility
 {
     public class TMPublic
     {
+        private static readonly Random random = new Random();
+
         /// <summary>
         /// 切分字符串
         /// </summary>
@@ -25,9 +27,12 @@ namespace UFIDA.Retail.Utility
         /// <returns></returns>
         static public int GetRandom()
         {
-            // Next excludes its upper bound, so results fall in 100..998.
-            Random r = new Random();
-            return r.Next(100, 999);
+            // Next excludes its upper bound, so results fall in 100..998. One shared generator, as
+            // new ones made in quick succession get the same clock seed.
+            lock (random)
+            {
+                return random.Next(100, 999);
+            }
         }
 
         /// <summary>
