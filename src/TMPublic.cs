@@ -142,7 +142,6 @@ namespace UFIDA.Retail.Utility
             // passes the length check and fails in Convert.ToDateTime instead.
             resultStr = resultStr.Substring(0, 4) + "-" + resultStr.Substring(4, 2) + "-" + resultStr.Substring(6, 2);
 
-            result = default(DateTime);
             try
             {
                 result = Convert.ToDateTime(resultStr);
@@ -203,8 +202,7 @@ namespace UFIDA.Retail.Utility
         static public string GetMonthName(int month)
         {
             string monthName = string.Empty;
-            int m = month;
-            switch (m)
+            switch (month)
             {
                 case 1:
                     monthName = "Jan";
